@@ -55,10 +55,8 @@ public class CameraFollowScript : MonoBehaviour
                 }
                 if (Global.CameraCounter > 0)
                 {
-                    Global.CameraCounter -= Time.deltaTime;
-                    // Runs after the decrement, so a counter that has just reached zero divides by
-                    // zero.
                     Global.CameraShakeIntensivity -= Time.deltaTime * (Global.CameraShakeIntensivity / Global.CameraCounter);
+                    Global.CameraCounter -= Time.deltaTime;
                 }
                 else
                 {

@@ -57,6 +57,11 @@ public class Flame_Projectile : MonoBehaviour
                             target.GetComponent<DamageReceiver>().Receive(Bullet_Damage);
                         }
                         catch { }
+                        try
+                        {
+                            target.GetComponent<BulletReceiver>().Receive(Bullet_Damage);
+                        }
+                        catch { }
                         N = target;
                         if (DestroyAfterDamage)
                         {

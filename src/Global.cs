@@ -43,7 +43,7 @@ public class Global
     /// </summary>
     public static bool InteractObject = false;
 
-    public static float music;
+    public static float music = 1;
     public static float sound;
     public static float mastervolume;
 

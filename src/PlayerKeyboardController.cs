@@ -63,8 +63,9 @@ public class PlayerKeyboardController : MonoBehaviour
             StaminaSlider.gameObject.SetActive(false);
             StaminaOverdriveSlider.gameObject.SetActive(false);
             FlamethrowerChargeSlider.gameObject.SetActive(false);
-            // Disabling this object stops its Update, so nothing below runs again.
+            // Disabling this object stops its later Updates; the return ends this one.
             gameObject.SetActive(false);
+            return;
         }
             if (Global.HasFlamethrower)
         {
