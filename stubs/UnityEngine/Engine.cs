@@ -17,7 +17,7 @@ namespace UnityEngine
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
         static HashSet<string> lastHeld = new HashSet<string>();
         static bool inFrame;
-        internal static string pendingScene;
+        static string pendingScene;
 
         /// <summary>
         /// Scenes by name; loading one clears every object and runs its method.

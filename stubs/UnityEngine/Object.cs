@@ -41,8 +41,11 @@ namespace UnityEngine
                         object value = field.GetValue(component);
                         if (value is Object[] array)
                         {
-                            var copy = (Array)array.Clone();
-                            Array.ForEach(Enumerable.Range(0, array.Length).ToArray(), i => copy.SetValue(Remap(array[i]), i));
+                            var copy = (Object[])array.Clone();
+                            for (int i = 0; i < copy.Length; i++)
+                            {
+                                copy[i] = (Object)Remap(array[i]);
+                            }
                             value = copy;
                         }
                         field.SetValue(map[component], Remap(value));
