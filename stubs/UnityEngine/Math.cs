@@ -102,8 +102,9 @@ namespace UnityEngine
         static readonly System.Random random = new System.Random();
 
         /// <summary>
-        /// An int from min to max, max excluded.
+        /// An int from min to max, max excluded; min itself when they are equal, and from max
+        /// excluded to min when max is the smaller.
         /// </summary>
-        public static int Range(int min, int max) => random.Next(min, max);
+        public static int Range(int min, int max) => min < max ? random.Next(min, max) : max < min ? random.Next(max + 1, min + 1) : min;
     }
 }
