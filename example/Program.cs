@@ -42,9 +42,9 @@ Console.WriteLine(Engine.QuitRequested ? "the game quit" : "end of input");
 
 static string Shown(string name) => Level.Get(name)?.activeSelf == true ? "" : " hidden";
 
-static string Slider(string name) => $"{Level.Get(name).GetComponent<Slider>().value:0.00}{Shown(name)}";
+static string ShowSlider(string name) => $"{Level.Get(name).GetComponent<Slider>().value:0.00}{Shown(name)}";
 
-static string Text(string name) => Shown(name) == "" ? $"\"{Level.Get(name).GetComponent<Text>().text}\"" : "-";
+static string ShowText(string name) => Shown(name) == "" ? $"\"{Level.Get(name).GetComponent<Text>().text}\"" : "-";
 
 static string Screen()
 {
@@ -54,8 +54,8 @@ static string Screen()
     DamageReceiver enemy = Level.Get("Enemy")?.GetComponent<DamageReceiver>();
     BulletReceiver target = Level.Get("Target").GetComponent<BulletReceiver>();
     return $"player {player.transform.position} facing {(player.transform.localScale.x > 0 ? "left" : "right")}"
-        + $" | stamina {Slider("StaminaSlider")} overdrive {Slider("OverdriveSlider")} flamethrower {Slider("FlameSlider")}"
-        + $" | prompt {Text("InteractText")} | death {Text("DeathText")} | success{Shown("Success")}"
+        + $" | stamina {ShowSlider("StaminaSlider")} overdrive {ShowSlider("OverdriveSlider")} flamethrower {ShowSlider("FlameSlider")}"
+        + $" | prompt {ShowText("InteractText")} | death {ShowText("DeathText")} | success{Shown("Success")}"
         + $" | camera {Level.Get("Main Camera").transform.position}"
         + $" | hint {string.Join(" ", Level.HintNames.Where(n => Shown(n) == ""))} colour {Global.hintColor ?? "-"} | levers {levers}"
         + $" | enemy {(enemy == null ? "gone" : "lives " + enemy.Lives)} act{Shown("EnemyAct")}"

@@ -49,9 +49,9 @@ public class LevelTests
 
     static bool Shown(string name) => Get(name).activeSelf;
 
-    static float Slider(string name) => Get(name).GetComponent<Slider>().value;
+    static float SliderValue(string name) => Get(name).GetComponent<Slider>().value;
 
-    static string Text(string name) => Get(name).GetComponent<Text>().text;
+    static string TextOf(string name) => Get(name).GetComponent<Text>().text;
 
     static Vector3 Position(string name) => Get(name).transform.position;
 
@@ -93,12 +93,12 @@ public class LevelTests
     public void RunningDrainsStaminaIntoOverdriveUntilAsthmaKills()
     {
         Run(400, "right", "Run");
-        Assert.Equal(0, Slider("StaminaSlider"));
-        Assert.InRange(Slider("OverdriveSlider"), 0.15f, 0.25f);
+        Assert.Equal(0, SliderValue("StaminaSlider"));
+        Assert.InRange(SliderValue("OverdriveSlider"), 0.15f, 0.25f);
         Assert.False(Global.Death);
         Run(120, "right", "Run");
         Assert.True(Shown("DeathText"));
-        Assert.Equal("Вы умерли от приступа астмы", Text("DeathText"));
+        Assert.Equal("Вы умерли от приступа астмы", TextOf("DeathText"));
         Assert.False(Shown("StaminaSlider") || Shown("OverdriveSlider") || Shown("FlameSlider") || Shown("Player"));
     }
 
@@ -109,14 +109,14 @@ public class LevelTests
         Run(10, "Fire1");
         Assert.True(Flames() > 0);
         Assert.All(Engine.Objects.Where(o => o.name == "Flame(Clone)"), o => Assert.True(o.GetComponent<Rigidbody2D>().velocity.y > 3.9f));
-        for (int i = 0; i < 2000 && Slider("FlameSlider") > 0; i++)
+        for (int i = 0; i < 2000 && SliderValue("FlameSlider") > 0; i++)
         {
             Run(1, "Fire1");
         }
-        Assert.Equal(0, Slider("FlameSlider"));
+        Assert.Equal(0, SliderValue("FlameSlider"));
         Run(300, "Fire1");
         Assert.Equal(0, Flames());
-        Assert.InRange(Slider("FlameSlider"), 0.5f, 0.99f);
+        Assert.InRange(SliderValue("FlameSlider"), 0.5f, 0.99f);
         Run(120, "Fire1");
         Assert.True(Flames() > 0);
     }
@@ -171,7 +171,7 @@ public class LevelTests
     {
         Run(20, "up");
         Assert.True(Shown("InteractText"));
-        Assert.Equal(Prompt, Text("InteractText"));
+        Assert.Equal(Prompt, TextOf("InteractText"));
         Run(1, "Interact");
         string[] shapes = { "Circle", "Hexagon", "Pentagon", "Triangle", "Square" };
         int[] red = Enumerable.Range(0, 5).Where(i => Shown("red" + shapes[i])).ToArray();
@@ -201,7 +201,7 @@ public class LevelTests
         PullLever(Global.hintAntiFigure);
         Assert.False(Shown("Success"));
         Assert.True(Global.Death && Shown("DeathText"));
-        Assert.Equal("Вы умерли выбрав рычаг, который убивает", Text("DeathText"));
+        Assert.Equal("Вы умерли выбрав рычаг, который убивает", TextOf("DeathText"));
     }
 
     [Fact]
