@@ -30,6 +30,11 @@ public class BulletReceiver : MonoBehaviour
     }
     public void Receive(int dmg)
     {
+        // Once activated the target takes no more hits until it deactivates.
+        if (FullActivation)
+        {
+            return;
+        }
         // Each hit removes exactly one life whatever dmg is passed.
         Lives -= 1;
         ImageChanger();

@@ -90,12 +90,12 @@ public class PuzzleSwitchInetactAction : MonoBehaviour
 
             // Matching the hinted figure wins; matching the other colour's figure kills; any other
             // shape does nothing.
-            if(Global.puzzleSwitch[switchId] == Global.hintFigure)
+            if(ost == Global.hintFigure)
             {
                 Debug.Log("success");
                 Global.PuzzleSuccess = true;
             }
-            if (Global.puzzleSwitch[switchId] == Global.hintAntiFigure)
+            if (ost == Global.hintAntiFigure)
             {
                 Debug.Log("death");
                 Global.DeathReason = "Вы умерли выбрав рычаг, который убивает";

@@ -149,6 +149,9 @@ public class LevelTests
         Assert.True(Shown("TargetAct"));
         Run(1);
         Assert.All(new[] { "Music0", "Music1" }, n => Assert.Equal("boss", Get(n).GetComponent<AudioSource>().clip.name));
+        Run(60, "Fire1");
+        Assert.Equal(0, Get("Target").GetComponent<BulletReceiver>().Lives);
+        Assert.True(Shown("TargetAct"));
     }
 
     [Fact]
