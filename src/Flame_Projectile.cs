@@ -9,7 +9,7 @@ public class Flame_Projectile : MonoBehaviour
     private Rigidbody2D _rigidbody;
     float ang;
     int minus;
-    private GameObject N;
+    private GameObject lastTarget;
     private Animator  _animatorController;
     private GameObject target;
     [SerializeField] private Transform[] AttackChecks;
@@ -50,7 +50,7 @@ public class Flame_Projectile : MonoBehaviour
                 {
                     Debug.Log("ss");
                     target = colliderOverlap.gameObject;
-                    if (N != target)
+                    if (lastTarget != target)
                     {
                         try
                         {
@@ -62,7 +62,7 @@ public class Flame_Projectile : MonoBehaviour
                             target.GetComponent<BulletReceiver>().Receive(Bullet_Damage);
                         }
                         catch { }
-                        N = target;
+                        lastTarget = target;
                         if (DestroyAfterDamage)
                         {
                             Destroy(gameObject);

@@ -23,9 +23,9 @@ public class HintSwitchInteractAction : BaseInteractAction
 
     [SerializeField] private PuzzleSwitchInetactAction nextSwitch;
 
-    int ost;
-    int ost2;
-    int ost3;
+    int redFigure;
+    int greenFigure;
+    int hintColorIndex;
 
     bool usedState;
 
@@ -35,14 +35,14 @@ public class HintSwitchInteractAction : BaseInteractAction
     void Start()
     {
         // Range(10,100) gives 10 to 99, so modulo 5 spreads evenly over 0 to 4.
-        ost = Random.Range(10, 100) % 5;
-        ost2 = ost;
-        while (ost2 == ost)
+        redFigure = Random.Range(10, 100) % 5;
+        greenFigure = redFigure;
+        while (greenFigure == redFigure)
         {
-            ost2 = Random.Range(10, 100) % 5;
+            greenFigure = Random.Range(10, 100) % 5;
         }
 
-        ost3 = Random.Range(10, 100) % 2;
+        hintColorIndex = Random.Range(10, 100) % 2;
     }
 
     void Update()
@@ -70,7 +70,7 @@ public class HintSwitchInteractAction : BaseInteractAction
             // once.
             nextSwitch.Init();
 
-            switch (ost)
+            switch (redFigure)
             {
                 case 0:
                     redCircle.SetActive(true);
@@ -88,7 +88,7 @@ public class HintSwitchInteractAction : BaseInteractAction
                     redSquare.SetActive(true);
                     break;
             }
-            switch (ost2)
+            switch (greenFigure)
             {
                 case 0:
                     greenCircle.SetActive(true);
@@ -108,20 +108,20 @@ public class HintSwitchInteractAction : BaseInteractAction
             }
             // The hinted colour's shape becomes the winning figure and the other colour's shape
             // the killing one.
-            switch (ost3)
+            switch (hintColorIndex)
             {
                 case 0:
                     redBase.SetActive(true);
 
-                    Global.hintFigure = ost;
-                    Global.hintAntiFigure = ost2;
+                    Global.hintFigure = redFigure;
+                    Global.hintAntiFigure = greenFigure;
                     Global.hintColor = "red";
                     break;
                 case 1:
                     greenBase.SetActive(true);
 
-                    Global.hintFigure = ost2;
-                    Global.hintAntiFigure = ost;
+                    Global.hintFigure = greenFigure;
+                    Global.hintAntiFigure = redFigure;
                     Global.hintColor = "green";
                     break;
             }

@@ -12,7 +12,7 @@ public class PuzzleSwitchInetactAction : MonoBehaviour
     [SerializeField] private PuzzleSwitchInetactAction nextSwitch;
 
     bool usedState;
-    int ost;
+    int figure;
     void Start()
     {
         
@@ -29,33 +29,33 @@ public class PuzzleSwitchInetactAction : MonoBehaviour
         // re-enters the do loop to redraw.
         do
         {
-            ost = Random.Range(10, 100) % 5;
+            figure = Random.Range(10, 100) % 5;
             switch (switchId)
             {
                 // Falls through to lower ids, so switch 4 is checked against switches 3, 2, 1 and
                 // 0.
                 case 4:
-                    if (Global.puzzleSwitch[3] == ost) continue;
+                    if (Global.puzzleSwitch[3] == figure) continue;
                     goto case 3;
                 case 3:
-                    if (Global.puzzleSwitch[2] == ost) continue;
+                    if (Global.puzzleSwitch[2] == figure) continue;
                     goto case 2;
                 case 2:
-                    if (Global.puzzleSwitch[1] == ost) continue;
+                    if (Global.puzzleSwitch[1] == figure) continue;
                     goto case 1;
                 case 1:
-                    if (Global.puzzleSwitch[0] == ost) continue;
+                    if (Global.puzzleSwitch[0] == figure) continue;
                     break;
             }
             // Ids outside 0 to 4 get a shape but store nothing.
             if (switchId >= 0 && switchId <= 4)
             {
-                Global.puzzleSwitch[switchId] = ost;
+                Global.puzzleSwitch[switchId] = figure;
             }
             break;
         } while (true);
 
-        switch (ost)
+        switch (figure)
         {
             case 0:
                 pentagon_triangle.SetActive(true);
@@ -90,12 +90,12 @@ public class PuzzleSwitchInetactAction : MonoBehaviour
 
             // Matching the hinted figure wins; matching the other colour's figure kills; any other
             // shape does nothing.
-            if(ost == Global.hintFigure)
+            if(figure == Global.hintFigure)
             {
                 Debug.Log("success");
                 Global.PuzzleSuccess = true;
             }
-            if (ost == Global.hintAntiFigure)
+            if (figure == Global.hintAntiFigure)
             {
                 Debug.Log("death");
                 Global.DeathReason = "Вы умерли выбрав рычаг, который убивает";
