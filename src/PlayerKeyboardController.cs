@@ -116,7 +116,7 @@ public class PlayerKeyboardController : MonoBehaviour
         if (Stamina > 0)
         {
             StaminaOverdriveSlider.value = 0;
-            StaminaSlider.value = Stamina / 100;
+            StaminaSlider.value = Stamina / FullStamina;
         }
         else
         {
@@ -134,7 +134,7 @@ public class PlayerKeyboardController : MonoBehaviour
         {
             // Recovery is per frame, not per second, so it depends on frame rate; below zero it is
             // four times slower.
-            if (Stamina < 100f)
+            if (Stamina < FullStamina)
             {
                 if (Stamina < 0)
                 {
@@ -144,7 +144,7 @@ public class PlayerKeyboardController : MonoBehaviour
             }
             else
             {
-                Stamina = 100;
+                Stamina = FullStamina;
             }
         }
         if (TimerRDelay > 0)
