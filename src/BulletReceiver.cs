@@ -95,7 +95,7 @@ public class BulletReceiver : MonoBehaviour
                             A.SetActive(!(A.activeSelf));
                         }
                     }
-                    Lives = (Lives) + 1;
+                    Lives = Lives + 1;
                     ImageChanger();
                     TimerS = TimerInactive;
                 }
@@ -109,7 +109,7 @@ public class BulletReceiver : MonoBehaviour
             }
             else
             {
-                Lives = (Lives) + 1;
+                Lives = Lives + 1;
                 ImageChanger();
                 TimerS = TimerInactive;
             }

@@ -34,7 +34,7 @@ public class DamageReceiver : MonoBehaviour
         }
         if (Death != null)
         {
-            Instantiate(Death, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.AngleAxis(ang, Vector3.forward));
+            Instantiate(Death, transform.position, Quaternion.AngleAxis(ang, Vector3.forward));
         }
         Destroy(gameObject);
     }

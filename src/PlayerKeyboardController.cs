@@ -205,7 +205,7 @@ public class PlayerKeyboardController : MonoBehaviour
                         HitRecoil = true;
                         TimerR = TimerRecoil;
                     }
-                    GameObject Fire = Instantiate(FireProjectile, new Vector3(ShotSpawn_transform.position.x, ShotSpawn_transform.position.y, ShotSpawn_transform.position.z), Quaternion.Euler(new Vector3(0f, 0f, angle)));
+                    GameObject Fire = Instantiate(FireProjectile, ShotSpawn_transform.position, Quaternion.Euler(new Vector3(0f, 0f, angle)));
                     float MovingSpeed = Fire.GetComponent<Flame_Projectile>().MovingSpeed;
                     Fire.GetComponent<Rigidbody2D>().AddForce(mousedir * MovingSpeed, ForceMode2D.Impulse);
                 }
